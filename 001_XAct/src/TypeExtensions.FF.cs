@@ -1,0 +1,121 @@
+using System;
+using System.Xml.Serialization;
+using System.IO;
+using System.ComponentModel;
+using System.Text;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace XAct {
+    /// <summary>
+    /// Set of Extension methods to the System.Type data type.
+    /// <para>
+    /// These are the extension methods that require references to assemblies not available in the PCL profile.
+    /// </para>
+    /// </summary>
+    public static class TypeExtensionsFF {
+
+
+        /// <summary>
+        /// Serializes the value of type <paramref name="valueType"/> into a string.
+        /// </summary>
+        /// <param name="valueType">Type of the value.</param>
+        /// <param name="value">The value.</param>
+        /// <param name="serializationMethod">The serialization method.</param>
+        /// <returns></returns>
+        /// <remarks>
+        /// <para>
+        /// There are at present three serialization modes supported: 
+        /// typeconverter, xml and binary. 
+        /// </para>
+        /// <para>
+        /// If using TypeConverter based serialization, in the case where the serialization 
+        /// fails, the code will fallback to Xml based serialization. Similarly,
+        /// if the Xml generator also fails (say because the object is not serializable),
+        /// the code will fall back to Binary serialization.
+        /// </para>
+        /// <para>
+        /// INTERNAL: WARNING: Don't use this to serialize ANY Services to disk! Wrong place!
+        /// </para>
+        /// </remarks>
+        /// <exception cref="System.NotImplementedException">Will be raised
+        /// if calling with json as there are no json serializers available at present.
+        /// </exception>
+        public static string Serialize(this Type valueType, object value, ref SerializationMethod serializationMethod) {
+            string returnValue;
+            if (serializationMethod == SerializationMethod.TypeConverter) {
+                TypeConverter converter = TypeDescriptor.GetConverter(valueType);
+                if ((converter != null) && (converter.CanConvertTo(typeof(string))) && (converter.CanConvertFrom(typeof(string)))) {
+                    returnValue = converter.ConvertToInvariantString(value);
+                    return returnValue;
+                }
+
+                serializationMethod = SerializationMethod.Xml;
+            }
+            if (serializationMethod == SerializationMethod.Xml) {
+                try {
+                    StringBuilder stringBuilder1 = new StringBuilder();
+                    using (StringWriter textWriter = new StringWriter(stringBuilder1)) {
+                        XmlSerializer xmlSerialiser = new XmlSerializer(valueType);
+                        xmlSerialiser.Serialize(textWriter, value);
+                    }
+                    returnValue = stringBuilder1.ToString();
+                    return returnValue;
+                } catch {
+                    serializationMethod = SerializationMethod.Binary;
+                }
+            }
+            if (serializationMethod == SerializationMethod.Binary) {
+                using (MemoryStream mStream = new MemoryStream()) {
+                    new BinaryFormatter().Serialize(mStream, value);
+                    returnValue = Convert.ToBase64String(mStream.ToArray());
+                }
+            } else if (serializationMethod == SerializationMethod.Json) {
+                throw new NotImplementedException();
+            } else {
+                throw new NotImplementedException();
+            }
+            return returnValue;
+        }
+
+        /// <summary>
+        /// DeSerializes the given <paramref name="serializedValue"/> of type <paramref name="valueType"/>
+        /// using the given <paramref name="serializationMethod"/>.
+        /// </summary>
+        /// <param name="valueType">The type of object to expect.</param>
+        /// <param name="serializedValue">The serialized value.</param>
+        /// <param name="serializationMethod">The serialization method.</param>
+        /// <returns></returns>
+        public static object DeSerialize(this Type valueType, string serializedValue, SerializationMethod serializationMethod) {
+            if (serializationMethod == SerializationMethod.Unknown) {
+                throw new ArgumentException("serializationMethod");
+            }
+
+            if (serializationMethod == SerializationMethod.TypeConverter) {
+
+                TypeConverter converter = TypeDescriptor.GetConverter(valueType);
+                return converter.ConvertFromInvariantString(serializedValue);
+
+            } else if (serializationMethod == SerializationMethod.Xml) {
+
+                using (StringReader textReader = new StringReader(serializedValue)) {
+                    XmlSerializer xmlSerializer = new XmlSerializer(valueType);
+                    object returnValue = xmlSerializer.Deserialize(textReader);
+                    textReader.Close();
+                    return returnValue;
+                }
+
+            } else if (serializationMethod == SerializationMethod.Binary) {
+                byte[] buffer = Convert.FromBase64String(serializedValue);
+                using (MemoryStream memoryStream = new MemoryStream(buffer)) {
+                    object returnValue = new BinaryFormatter().Deserialize(memoryStream);
+                    memoryStream.Close();
+                    return returnValue;
+                }
+            } else if (serializationMethod == SerializationMethod.Json) {
+                throw new NotImplementedException();
+            } else {
+                throw new NotImplementedException();
+            }
+        }
+    }
+}
