@@ -21,6 +21,9 @@ namespace XAct
             result.Id = setting.Id;
 
             ApplicationSettingScope applicationSettingScope = applicationSettings.ContextIdentifier;
+            result.EnvironmentIdentifier = applicationSettingScope.EnvironmentIdentifier;
+            result.ZoneOrTierIdentifier = applicationSettingScope.ZoneOrTierIdentifier;
+            result.HostIdentifier = applicationSettingScope.HostIdentifier;
 
             result.Key = setting.Name;
             result.Scope = setting.EditingMetadata.Scope;

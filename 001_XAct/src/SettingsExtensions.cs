@@ -26,7 +26,7 @@ namespace XAct
         /// <param name="isWritableCallback"> </param>
         /// <param name="offlineModelState"> </param>
         /// <exception cref="System.ArgumentNullException">settings</exception>
-        public static void Load(this Settings settings,
+        public static void Load(this XAct.Settings.Settings settings,
                                 SerializedApplicationSetting[] serializedSettings,
                                 bool serializedSettingsAreOrdered,
                                 bool includeEditingInformation,
@@ -59,7 +59,8 @@ namespace XAct
                 //Key = Core:Foo:LockFrozeMyChild:Bar
                 string key = applicationSetting.Key;
 
-                settings.ExtractModuleAndPath(key, out moduleName, out settingName, out valueType);
+                settings.ExtractModuleAndPath(key, out moduleName, out settingName);
+                valueType = applicationSetting.SerializedValueType.IsNullOrEmpty() ? null : Type.GetType(applicationSetting.SerializedValueType);
                 object value = applicationSetting.SerializedValueType.IsNullOrEmpty()
                                    ? null
                                    : TypeExtensionsFF.DeSerialize(valueType,
@@ -119,7 +120,7 @@ namespace XAct
         /// </summary>
         /// <param name="settings">The settings.</param>
         /// <returns></returns>
-        public static List<Setting> GetAllSettings(this Settings settings)
+        public static List<Setting> GetAllSettings(this XAct.Settings.Settings settings)
         {
 
             List<Setting> allSettings = new List<Setting>();
@@ -139,7 +140,7 @@ namespace XAct
         /// Convenience method to clear a the settings in all setting groups (including those inside
         /// other setting groups.
         /// </summary>
-        public static void ClearAllSettings(this Settings settings)
+        public static void ClearAllSettings(this XAct.Settings.Settings settings)
         {
             foreach (ModuleSettingGroup group in settings.Modules)
             {

@@ -188,7 +188,7 @@ namespace XAct.Diagnostics.Implementations
 
             // The most permissive of the type, application and assembly switches wins; with type
             // None, application Warning and assembly Info, Info is allowed.
-            var runtimeTraceLevel = XAct.TraceSwitchExtensions.Max(typeTraceSwitch, applicationTraceSwitch, assemblyTraceSwitch);
+            var runtimeTraceLevel = (TraceLevel)XAct.Diagnostics.TraceSwitchExtensions.Max(typeTraceSwitch, applicationTraceSwitch, assemblyTraceSwitch);
 
             // The max TraceLevel from the 3 candidates.
             return runtimeTraceLevel >= traceLevel;
