@@ -214,7 +214,7 @@ namespace XAct
         public static string PrefixFileName(this FileInfo filePath, string fileNamePrefix)
         {
             string path = filePath.FullName;
-            string logFile = @"{0}\{1}{2}".FormatStringInvariantCulture(
+            string logFile = ("{0}" + Path.DirectorySeparatorChar + "{1}{2}").FormatStringInvariantCulture(
                 Path.GetDirectoryName(path), fileNamePrefix,
                 Path.GetFileName(path));
 

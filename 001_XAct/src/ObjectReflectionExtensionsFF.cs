@@ -31,7 +31,7 @@ namespace XAct
                     
             }
 
-            Type sourceType = typeof(T);
+            Type sourceType = source.GetType();
 
             FieldInfo[] sourceFields = sourceType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             T target = (T)Activator.CreateInstance(sourceType);

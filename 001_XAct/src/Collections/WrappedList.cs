@@ -141,11 +141,7 @@ namespace XAct.Collections
         /// </exception>
         public int Add(object value)
         {
-            // Returns -1 even on success, contrary to the usual IList.Add index; callers must not
-            // use the return value as a position.
-            this._innerList.Add((TItem)value);
-            // The -1 holds whether or not the add succeeded.
-            return -1;
+            return this._innerList.Add((TItem)value);
         }
 
         /// <summary>

@@ -112,8 +112,9 @@ namespace XAct.Diagnostics.Implementations
             if (traceSwitch == null)
             {
                 // The level string is only used if no configured level for this name exists; a
-                // configured switch level overrides it.
-                traceSwitch = new TraceSwitch(traceSwitchName, string.Empty, defaultTraceLevel.ToString());
+                // configured switch level overrides it. It is System.Diagnostics' name of the
+                // level (None is Off there).
+                traceSwitch = new TraceSwitch(traceSwitchName, string.Empty, ((System.Diagnostics.TraceLevel)defaultTraceLevel).ToString());
                 // With caching off, a new switch is built on every lookup and each reads
                 // configuration again.
                 if (this._traceSwitchServiceConfiguration.CacheTraceSwitches)

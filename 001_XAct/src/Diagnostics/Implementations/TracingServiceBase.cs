@@ -423,9 +423,9 @@ namespace XAct.Diagnostics.Implementations
         private string PrefixMessageWithMethodName(string message, params object[] messageArgs)
         {
             StackTrace stackTrace = new StackTrace();
-            // Frame 1 is the caller of this helper, which is QuickTrace itself; a constructor
-            // there gives null from the as-cast.
-            MethodInfo methodInfo = stackTrace.GetFrame(1).GetMethod() as MethodInfo;
+            // Frame 1 is QuickTrace itself, so frame 2 is its caller; a constructor there gives
+            // null from the as-cast.
+            MethodInfo methodInfo = stackTrace.GetFrame(2).GetMethod() as MethodInfo;
             // The message is formatted with the current culture, unlike Trace, which uses
             // FormatStringExceptionCulture.
             return methodInfo.ToStringSignature(true) + ":" +
