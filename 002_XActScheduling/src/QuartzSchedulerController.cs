@@ -76,7 +76,7 @@ namespace XAct.Scheduling
         /// </summary>
         /// <param name="scheduledTask"></param>
         public void PauseTask(ScheduledTask scheduledTask) {
-            _quartzScheduler.PauseJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName));
+            _quartzScheduler.PauseJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName)).GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace XAct.Scheduling
         /// </summary>
         /// <param name="scheduledTask">The scheduled task.</param>
         public void ResumeTask(ScheduledTask scheduledTask) {
-            _quartzScheduler.ResumeJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName));
+            _quartzScheduler.ResumeJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName)).GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace XAct.Scheduling
         /// </summary>
         /// <param name="scheduledTask">The scheduled task.</param>
         public void RemoveTask(ScheduledTask scheduledTask) {
-            _quartzScheduler.DeleteJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName));
+            _quartzScheduler.DeleteJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName)).GetAwaiter().GetResult();
             // The registry entry is removed even if no Quartz job matched the key.
             this._registeredScheduledTask.Remove(scheduledTask.Id);
         }
@@ -104,7 +104,7 @@ namespace XAct.Scheduling
         public void RemoveTask(Guid scheduledTaskId) {
             ScheduledTask scheduledTask;
             if (this._registeredScheduledTask.TryGetValue(scheduledTaskId, out scheduledTask)) {
-                _quartzScheduler.DeleteJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName));
+                _quartzScheduler.DeleteJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName)).GetAwaiter().GetResult();
                 this._registeredScheduledTask.Remove(scheduledTaskId);
             }
         }
@@ -120,7 +120,7 @@ namespace XAct.Scheduling
             ScheduledTask scheduledTask =
                 this._registeredScheduledTask.Values.FirstOrDefault(x => (x.Name == name) && (x.GroupName == group));
             if (scheduledTask != null) {
-                _quartzScheduler.DeleteJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName));
+                _quartzScheduler.DeleteJob(new JobKey(scheduledTask.Name, scheduledTask.GroupName)).GetAwaiter().GetResult();
                 this._registeredScheduledTask.Remove(scheduledTask.Id);
             }
 
@@ -130,10 +130,8 @@ namespace XAct.Scheduling
         /// Checks if exists.
         /// </summary>
         /// <param name="scheduledTask">The scheduled task.</param>
-        public void CheckExists(ScheduledTask scheduledTask) {
-            // The result of the check is thrown away, so this method returns nothing to its
-            // caller.
-            _quartzScheduler.CheckExists(new JobKey(scheduledTask.Name, scheduledTask.GroupName));
+        public bool CheckExists(ScheduledTask scheduledTask) {
+            return _quartzScheduler.CheckExists(new JobKey(scheduledTask.Name, scheduledTask.GroupName)).GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -143,7 +141,7 @@ namespace XAct.Scheduling
         /// <returns></returns>
         public Dictionary<string, object> GetJobDetails(ScheduledTask scheduledTask) {
             IJobDetail iJobDetail =
-                _quartzScheduler.GetJobDetail(new JobKey(scheduledTask.Name, scheduledTask.GroupName));
+                _quartzScheduler.GetJobDetail(new JobKey(scheduledTask.Name, scheduledTask.GroupName)).GetAwaiter().GetResult();
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
             // A shallow copy of the stored map, which holds the invocation counter, the last-run
             // time, the last exception and the invocation info.
@@ -193,13 +191,13 @@ namespace XAct.Scheduling
             // and then every registered task is scheduled on it again; this is how tasks come back
             // after Stop.
             if ((_quartzScheduler == null) || (this._quartzScheduler.IsShutdown)) {
-                _quartzScheduler = schedulerFactory.GetScheduler();
+                _quartzScheduler = schedulerFactory.GetScheduler().GetAwaiter().GetResult();
                 InitializeScheduler();
             }
 
             // Resuming from Standby takes this branch without rebuilding anything.
             if (this._quartzScheduler.IsStarted == false) {
-                _quartzScheduler.Start();
+                _quartzScheduler.Start().GetAwaiter().GetResult();
             }
         }
 
@@ -208,7 +206,7 @@ namespace XAct.Scheduling
         /// <para>Wraps <c>Quartz.Scheduler</c></para>
         /// </summary>
         public void Standby() {
-            _quartzScheduler.Standby();
+            _quartzScheduler.Standby().GetAwaiter().GetResult();
         }
         /// <summary>
         /// Stop the scheduler.
@@ -216,7 +214,7 @@ namespace XAct.Scheduling
         /// </summary>
         /// <param name="waitForJobsToComplete">if set to <c>true</c> [wait for jobs to complete].</param>
         public void Stop(bool waitForJobsToComplete=false ) {
-            _quartzScheduler.Shutdown(waitForJobsToComplete);
+            _quartzScheduler.Shutdown(waitForJobsToComplete).GetAwaiter().GetResult();
         }
 
 
@@ -235,12 +233,12 @@ namespace XAct.Scheduling
             var key = new JobKey(scheduledTask.Name, scheduledTask.GroupName);
             // Deleting the old job first matters because ScheduleJob refuses a job key that
             // already exists.
-            if (_quartzScheduler.CheckExists(key)) {
-                _quartzScheduler.DeleteJob(key);
+            if (_quartzScheduler.CheckExists(key).GetAwaiter().GetResult()) {
+                _quartzScheduler.DeleteJob(key).GetAwaiter().GetResult();
             }
 
             //Now schedule it:
-            _quartzScheduler.ScheduleJob(jobDetail,triggers,true);
+            _quartzScheduler.ScheduleJob(jobDetail,triggers,true).GetAwaiter().GetResult();
 
         }
 
@@ -341,9 +339,9 @@ namespace XAct.Scheduling
         }
 
 
-        global::Quartz.Collection.ISet<ITrigger> CreateTriggersFromScheduledTask(ScheduledTask scheduledTask,IJobDetail jobDetail) {
+        HashSet<ITrigger> CreateTriggersFromScheduledTask(ScheduledTask scheduledTask,IJobDetail jobDetail) {
 
-            global::Quartz.Collection.ISet<ITrigger> result = new global::Quartz.Collection.HashSet<ITrigger>();
+            HashSet<ITrigger> result = new HashSet<ITrigger>();
             
             // Each run gets a single cron trigger starting now, so it never fires for times before
             // it was scheduled; a bad cron expression throws here, before the old job is deleted.

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using System.Threading.Tasks;
 using Quartz;
 using XAct.Environment;
 using XAct.Services;
@@ -53,7 +54,7 @@ namespace XAct.Scheduling.Entities {
         /// execution.
         /// </remarks>
         /// <param name="context">The execution context.</param>
-        public void Execute (IJobExecutionContext context) {
+        public Task Execute (IJobExecutionContext context) {
 
             // Values are read from the merged map but written to the JobDetail's own map, because
             // only the job's map is saved between runs.
@@ -61,7 +62,7 @@ namespace XAct.Scheduling.Entities {
             
             
             // A missing key reads as 0, so the first run stores 1.
-            int invocationCount =
+            int invocationCount = !mergedJobDataMap.ContainsKey(C_DATAMAP_INVOCATIONCOUNTER_KEY) ? 0 :
                 mergedJobDataMap.GetIntValue(C_DATAMAP_INVOCATIONCOUNTER_KEY);
             context.JobDetail.JobDataMap.Put(C_DATAMAP_INVOCATIONCOUNTER_KEY, invocationCount+1);
 
@@ -109,6 +110,7 @@ namespace XAct.Scheduling.Entities {
                 // Quartz sees every run as successful and keeps the triggers firing.
                 context.JobDetail.JobDataMap.Put(C_DATAMAP_LASTEXCEPTION_KEY, e);
             }
+            return Task.CompletedTask;
         }
     }
 
