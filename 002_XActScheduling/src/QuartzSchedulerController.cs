@@ -196,7 +196,7 @@ namespace XAct.Scheduling
             }
 
             // Resuming from Standby takes this branch without rebuilding anything.
-            if (this._quartzScheduler.IsStarted == false) {
+            if ((this._quartzScheduler.IsStarted == false) || this._quartzScheduler.InStandbyMode) {
                 _quartzScheduler.Start().GetAwaiter().GetResult();
             }
         }
