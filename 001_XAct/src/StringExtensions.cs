@@ -49,7 +49,7 @@ namespace XAct
         /// <returns></returns>
         public static string FormatStringExceptionCulture(this string format, params object[] arguments)
         {
-            return string.Format(CultureInfo.InvariantCulture, format, arguments);
+            return format.FormatStringInvariantCulture(arguments);
         }
 
         /// <summary>
