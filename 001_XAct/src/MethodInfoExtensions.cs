@@ -4,7 +4,7 @@ namespace XAct
     using System.Reflection;
 
     /// <summary>
-    /// Extension methods to the <see cref="MethodInfo"/> type.
+    /// Extension methods to the <see cref="MethodBase"/> type (methods and constructors).
     /// </summary>
     public static class MethodInfoExtensions
     {
@@ -15,7 +15,7 @@ namespace XAct
         /// <param name="methodInfo">The method info.</param>
         /// <param name="includeClassName">if set to <c>true</c>, the declaring class's name comes first.</param>
         /// <returns></returns>
-        public static string ToStringSignature(this MethodInfo methodInfo, bool includeClassName)
+        public static string ToStringSignature(this MethodBase methodInfo, bool includeClassName)
         {
             string parameters = StringExtensions.Join(
                 methodInfo.GetParameters().Select(x => x.ParameterType.Name + " " + x.Name).ToArray(),

@@ -45,7 +45,7 @@ namespace XAct
                 }
 
                 object sourceFieldValue = field.GetValue(source);
-                field.SetValue(target, sourceFieldValue.CloneTheUncloneable());
+                field.SetValue(target, sourceFieldValue == null ? null : sourceFieldValue.CloneTheUncloneable());
             }
 
             return target;

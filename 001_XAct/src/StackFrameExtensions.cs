@@ -29,7 +29,7 @@ namespace XAct
         /// <returns></returns>
         public static string GetMethodSignature(this StackFrame stackFrame, bool includeClassName = false)
         {
-            MethodInfo methodInfo = stackFrame.GetMethod() as MethodInfo;
+            MethodBase methodInfo = stackFrame.GetMethod();
             return methodInfo.ToStringSignature(includeClassName);
         }
 

@@ -63,11 +63,11 @@ namespace XAct.Scheduling
         /// <param name="scheduledTasks"></param>
         public void RegisterTask(params ScheduledTask[] scheduledTasks) {
             foreach (ScheduledTask scheduledTask in scheduledTasks) {
-                //An 'Upsert'.
-                this._registeredScheduledTask[scheduledTask.Id] = scheduledTask;
                 // An existing Quartz job with the same name and group is deleted and rebuilt, so
                 // registering the task again replaces its trigger and its data.
                 ScheduleJobAndStartIt(scheduledTask);
+                //An 'Upsert', only once Quartz has accepted the task.
+                this._registeredScheduledTask[scheduledTask.Id] = scheduledTask;
             }
         }
 

@@ -79,6 +79,9 @@ namespace XAct.Tests
             var copy = new string[2];
             list.CopyTo(copy, 0);
             Assert.Equal(new[] { "b", "c" }, copy);
+            var untyped = new object[3];
+            ((ICollection)list).CopyTo(untyped, 1);
+            Assert.Equal(new object[] { null, "b", "c" }, untyped);
             Assert.Equal(new[] { "b", "c" }, ((IHasInnerItemReadOnly)list).GetInnerItem<IList<string>>());
             Assert.Throws<InvalidCastException>(() => iList.Add(1));
         }

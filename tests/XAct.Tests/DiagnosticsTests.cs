@@ -34,6 +34,19 @@ namespace XAct.Tests
             tracingService.QuickTrace("quick {0}", id);
         }
 
+        private class QuickTraceInConstructor
+        {
+            public QuickTraceInConstructor(ITracingService tracingService, string id)
+            {
+                tracingService.QuickTrace("ctor {0}", id);
+            }
+        }
+
+        private static TraceSwitch TestsAssemblyTraceSwitch
+        {
+            get { return TraceSwitchService.GetAssemblyTraceSwitch(typeof(DiagnosticsTests).Assembly); }
+        }
+
         private static string Capture(Action action)
         {
             var listener = new CapturingListener();
@@ -59,9 +72,13 @@ namespace XAct.Tests
         {
             string id = Guid.NewGuid().ToString();
             ITracingService tracingService = DependencyResolver.Current.GetInstance<ITracingService>();
+            System.Diagnostics.TraceLevel assemblyLevel = TestsAssemblyTraceSwitch.Level;
+            TestsAssemblyTraceSwitch.Level = System.Diagnostics.TraceLevel.Verbose;
 
             string text = Capture(() =>
             {
+                tracingService.TraceException(TraceLevel.Info, new Exception("info exception " + id), "info {0}", id);
+                tracingService.TraceException(TraceLevel.Warning, new Exception("bad json {\"a\":1}"), "json {0}", id);
                 tracingService.Trace(TraceLevel.Warning, "warn {0}", id);
                 tracingService.Trace(1, TraceLevel.Error, "error {0}", id);
                 tracingService.Trace(TraceLevel.Info, "info {0}", id);
@@ -70,7 +87,11 @@ namespace XAct.Tests
                 tracingService.DebugTrace(TraceLevel.Warning, "debug {0}", id);
                 tracingService.DebugTraceException(TraceLevel.Warning, new Exception("debug exception"), "debugex {0}", id);
             });
+            TestsAssemblyTraceSwitch.Level = assemblyLevel;
 
+            Assert.DoesNotContain("info exception " + id, text);
+            Assert.Contains("InnerException (level:1): bad json {\"a\":1}", text);
+            Assert.DoesNotContain("[ERR", text);
             Assert.Contains("warn " + id, text);
             Assert.Contains("error " + id, text);
             Assert.DoesNotContain("info " + id, text);
@@ -86,18 +107,26 @@ namespace XAct.Tests
         [Fact]
         public void QuickTrace_PrefixesTheCallingMethod()
         {
-            string id = Guid.NewGuid().ToString();
-            TraceSwitch applicationTraceSwitch = TraceSwitchService.GetApplicationTraceSwitch();
-            applicationTraceSwitch.Level = System.Diagnostics.TraceLevel.Verbose;
+            string id = "{\"id\":\"" + Guid.NewGuid() + "\"}";
+            ITracingService tracingService = DependencyResolver.Current.GetInstance<ITracingService>();
+            System.Diagnostics.TraceLevel assemblyLevel = TestsAssemblyTraceSwitch.Level;
+            TestsAssemblyTraceSwitch.Level = System.Diagnostics.TraceLevel.Verbose;
+            TraceSwitchService.Configuration.ReflectionEnabled = true;
             try
             {
-                string text = Capture(() => CallQuickTrace(DependencyResolver.Current.GetInstance<ITracingService>(), id));
+                string text = Capture(() =>
+                {
+                    CallQuickTrace(tracingService, id);
+                    new QuickTraceInConstructor(tracingService, id);
+                });
 
                 Assert.Contains("DiagnosticsTests.CallQuickTrace(ITracingService tracingService,String id):quick " + id, text);
+                Assert.Contains("QuickTraceInConstructor..ctor(ITracingService tracingService,String id):ctor " + id, text);
             }
             finally
             {
-                applicationTraceSwitch.Level = System.Diagnostics.TraceLevel.Warning;
+                TraceSwitchService.Configuration.ReflectionEnabled = false;
+                TestsAssemblyTraceSwitch.Level = assemblyLevel;
             }
         }
 

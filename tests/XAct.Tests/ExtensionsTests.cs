@@ -104,6 +104,7 @@ namespace XAct.Tests
             Assert.Equal(1, clone.Number);
             Assert.NotSame(source.Inner, clone.Inner);
             Assert.Equal("t", clone.Inner.Text);
+            Assert.Null(new CloneOuter { Number = 2 }.CloneTheUncloneable().Inner);
 
             var serializable = new Dictionary<string, List<int>> { { "a", new List<int> { 1 } } };
             Dictionary<string, List<int>> serializableClone = serializable.CloneTheUncloneable();
@@ -117,10 +118,22 @@ namespace XAct.Tests
             return new StackFrame(0).GetMethodSignature(true);
         }
 
+        private class SignatureInConstructor
+        {
+            public readonly string Signature;
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public SignatureInConstructor(int number)
+            {
+                this.Signature = new StackFrame(0).GetMethodSignature(true);
+            }
+        }
+
         [Fact]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StackFrames_NameTheirMethodAndType()
         {
+            Assert.Equal("SignatureInConstructor..ctor(Int32 number)", new SignatureInConstructor(1).Signature);
             Assert.Equal("ExtensionsTests.SignatureOf(Int32 number,DateTime when)", SignatureOf(1, DateTime.Now));
             Assert.Equal(typeof(ExtensionsTests), new StackFrame(0).GetDeclaringType());
             Assert.Equal(typeof(ExtensionsTests), new StackTrace().CurrentMethodDeclaringType(0));

@@ -28,6 +28,7 @@ namespace XAct.Tests
             Assert.Equal(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), productName), service.CommonLocal.FullName);
             Assert.EndsWith(productName, service.UserRoaming.FullName);
             Assert.EndsWith(productName, service.UserTemp.FullName);
+            Assert.StartsWith(System.Environment.GetEnvironmentVariable("TMP") ?? System.Environment.GetEnvironmentVariable("TEMP") ?? Path.GetTempPath(), service.UserTemp.FullName);
             Assert.IsType<FileSystemDirectoryInfo>(service.UserTemp);
 
             Assert.Equal("/a/b.txt", new FileSystemFileInfo("/a/b.txt").FullName);

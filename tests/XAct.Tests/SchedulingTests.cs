@@ -205,6 +205,10 @@ namespace XAct.Tests
                 Controller.Start();
                 Assert.True(WaitUntil(() => InvocationCount(task) > standing));
 
+                ScheduledTask badCron = NewTask(typeof(ExecutableTarget), "NoSuchMethod");
+                badCron.ChronSchedule = "every second please";
+                Assert.Throws<FormatException>(() => Controller.RegisterTask(badCron));
+
                 Controller.Stop();
                 Assert.True(Controller.GetInnerItem<IScheduler>().IsShutdown);
                 Controller.Start();

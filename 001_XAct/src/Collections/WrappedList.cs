@@ -256,12 +256,11 @@ namespace XAct.Collections
         }
 
         /// <summary>
-        /// Callers going through ICollection.CopyTo get NotImplementedException; the typed overload
-        /// below does copy.
+        /// Copies the items into the array, starting at the index, as the typed overload below does.
         /// </summary>
         public void CopyTo(System.Array array, int index)
         {
-            throw new NotImplementedException();
+            this._innerList.CopyTo(array, index);
         }
 
         /// <summary>

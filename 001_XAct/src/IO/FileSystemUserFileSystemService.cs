@@ -135,7 +135,8 @@ namespace XAct.IO
                     // For Windows95
                     string tempFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.Windows);
 
-                    temp = System.IO.Path.Combine(tempFolder, "TEMP");
+                    // Off Windows (Mono) the Windows folder is empty: the system's temp folder is used.
+                    temp = XAct.StringExtensions.IsNullOrEmpty(tempFolder) ? System.IO.Path.GetTempPath() : System.IO.Path.Combine(tempFolder, "TEMP");
                 }
 #endif
 

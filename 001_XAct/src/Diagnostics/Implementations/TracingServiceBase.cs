@@ -140,8 +140,9 @@ namespace XAct.Diagnostics.Implementations
             message = this.PrefixMessageWithMethodName(message, arguments);
 
             // QuickTrace always uses Verbose, so it is written only when a matching switch is at
-            // Verbose.
-            this.Trace(TraceLevel.Verbose, message);
+            // Verbose; the offset of 1 judges it by the switches of QuickTrace's caller, and the
+            // already formatted message is passed as an argument so it is not formatted again.
+            this.Trace(1, TraceLevel.Verbose, "{0}", message);
         }
 
 
@@ -423,9 +424,8 @@ namespace XAct.Diagnostics.Implementations
         private string PrefixMessageWithMethodName(string message, params object[] messageArgs)
         {
             StackTrace stackTrace = new StackTrace();
-            // Frame 1 is QuickTrace itself, so frame 2 is its caller; a constructor there gives
-            // null from the as-cast.
-            MethodInfo methodInfo = stackTrace.GetFrame(2).GetMethod() as MethodInfo;
+            // Frame 1 is QuickTrace itself, so frame 2 is its caller, which may be a constructor.
+            MethodBase methodInfo = stackTrace.GetFrame(2).GetMethod();
             // The message is formatted with the current culture, unlike Trace, which uses
             // FormatStringExceptionCulture.
             return methodInfo.ToStringSignature(true) + ":" +
@@ -450,9 +450,10 @@ namespace XAct.Diagnostics.Implementations
         {
             //Get the type of the instance invoking the TraceSwitchService.Trace() method:
             //Is used to figure out the per-class trace switch.
-            Type classInstanceType = StackTraceExceptions.CurrentMethodDeclaringType(new StackTrace(), stackTraceFrameOffset);
+            Type classInstanceType = this._traceSwitchService != null && this._traceSwitchService.ReflectionEnabled
+                                     ? StackTraceExceptions.CurrentMethodDeclaringType(new StackTrace(), stackTraceFrameOffset)
+                                     : null;
 
-            // The stack walk here runs whether or not reflection is enabled in configuration.
             this.TraceException(classInstanceType, traceLevel, exception);
         }
 
@@ -486,7 +487,7 @@ namespace XAct.Diagnostics.Implementations
                 string innerNestingMarker = "InnerException (level:{0}): ".FormatStringInvariantCulture(i + 1);
 
                 //Write Message:
-                this.WriteLineIf(invokingClassInstance, traceLevel, innerNestingMarker + currentException.Message);
+                this.WriteLineIf(invokingClassInstance, traceLevel, "{0}", innerNestingMarker + currentException.Message);
 
                 //Get next exception:
                 currentException = currentException.InnerException;
@@ -496,9 +497,9 @@ namespace XAct.Diagnostics.Implementations
             }
 
 
-            // Only the outermost exception's stack trace is written; it is null when the exception
-            // was never thrown.
-            this.WriteLineIf(invokingClassInstance, traceLevel, exception.StackTrace);
+            // Only the outermost exception's stack trace is written, as an argument so its text is
+            // kept as is; it is null, and written empty, when the exception was never thrown.
+            this.WriteLineIf(invokingClassInstance, traceLevel, "{0}", exception.StackTrace);
         }
 
         #endregion
