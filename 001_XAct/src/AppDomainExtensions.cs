@@ -25,5 +25,18 @@ namespace XAct
 
             return assembly.GetType(assemblyAndTypeNames.TypeFullName);
         }
+
+        /// <summary>
+        /// Gets the type of the given full name from mscorlib or XAct, else from the first
+        /// loaded assembly that holds it.
+        /// </summary>
+        /// <param name="appDomain">The application domain.</param>
+        /// <param name="typeFullName">The full name of the type.</param>
+        /// <returns>The type, or null if no loaded assembly holds it.</returns>
+        public static Type GetTypeFromTypeFullName(this AppDomain appDomain, string typeFullName)
+        {
+            return Type.GetType(typeFullName)
+                   ?? appDomain.GetAssemblies().Select(x => x.GetType(typeFullName)).FirstOrDefault(x => x != null);
+        }
     }
 }

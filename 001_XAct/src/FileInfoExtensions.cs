@@ -62,7 +62,10 @@ namespace XAct
             {
                 directoryName = directoryName.Substring(0, directoryName.Length - 1);
             }
-            if (filename.ToLower().StartsWith(directoryName.ToLower()))
+            // The folder's name must end at a separator, so a sibling whose name starts with it is outside.
+            if (filename.ToLower().StartsWith(directoryName.ToLower()) &&
+                (IsDirectorySeparatorChar(directoryName[directoryName.Length - 1], true) ||
+                 ((filename.Length > directoryName.Length) && IsDirectorySeparatorChar(filename[directoryName.Length], true))))
             {
                 return new FileInfo(filename.Substring(directoryName.Length));
             }

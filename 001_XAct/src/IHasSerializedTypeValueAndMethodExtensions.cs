@@ -54,7 +54,7 @@ namespace XAct
             }
             else
             {
-                Type sourceType = Type.GetType(entity.SerializedValueType);
+                Type sourceType = AppDomain.CurrentDomain.GetTypeFromTypeFullName(entity.SerializedValueType);
 
                 result = TypeExtensionsFF.DeSerialize(sourceType, entity.SerializedValue, entity.SerializationMethod);
             }

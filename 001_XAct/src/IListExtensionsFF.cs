@@ -45,7 +45,9 @@ namespace XAct
                 for (count = 0; count < values.Length; count++)
                 {
                     values[count] = properties[count].GetValue(item);
-                    result.Append(values[count] == null ? string.Empty : values[count].ToString());
+                    string text = values[count] == null ? string.Empty : values[count].ToString();
+                    // A value with a separator, a quote or a line break is quoted, its quotes doubled.
+                    result.Append(text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"");
                     if (count < (values.Length - 1))
                     {
                         result.Append(",");

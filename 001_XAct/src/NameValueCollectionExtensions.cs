@@ -16,12 +16,15 @@ namespace XAct
         
         /// <summary>
         /// Converts the Cast values to a dictionary of keys and values
+        /// <para>
+        /// An item without a key (a query string part with no '=') has no place in a dictionary and is left out.
+        /// </para>
         /// </summary>
         /// <param name="thisNameValueCollection"></param>
         /// <returns></returns>
         public static Dictionary<string, string> ToDictionary(this NameValueCollection thisNameValueCollection)
         {
-            return thisNameValueCollection.AllKeys
+            return thisNameValueCollection.AllKeys.Where(key => key != null)
                 .ToDictionary(key => key, key => thisNameValueCollection[key]);
         }
 

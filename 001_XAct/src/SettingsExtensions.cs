@@ -60,7 +60,7 @@ namespace XAct
                 string key = applicationSetting.Key;
 
                 settings.ExtractModuleAndPath(key, out moduleName, out settingName);
-                valueType = applicationSetting.SerializedValueType.IsNullOrEmpty() ? null : Type.GetType(applicationSetting.SerializedValueType);
+                valueType = applicationSetting.SerializedValueType.IsNullOrEmpty() ? null : AppDomain.CurrentDomain.GetTypeFromTypeFullName(applicationSetting.SerializedValueType);
                 object value = applicationSetting.SerializedValueType.IsNullOrEmpty()
                                    ? null
                                    : TypeExtensionsFF.DeSerialize(valueType,

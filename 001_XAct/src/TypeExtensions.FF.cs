@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.IO;
 using System.ComponentModel;
@@ -107,7 +111,7 @@ namespace XAct {
             } else if (serializationMethod == SerializationMethod.Binary) {
                 byte[] buffer = Convert.FromBase64String(serializedValue);
                 using (MemoryStream memoryStream = new MemoryStream(buffer)) {
-                    object returnValue = new BinaryFormatter().Deserialize(memoryStream);
+                    object returnValue = new BinaryFormatter { Binder = new ValueTypeSerializationBinder(valueType) }.Deserialize(memoryStream);
                     memoryStream.Close();
                     return returnValue;
                 }
@@ -115,6 +119,42 @@ namespace XAct {
                 throw new NotImplementedException();
             } else {
                 throw new NotImplementedException();
+            }
+        }
+
+        /// <summary>
+        /// Binds only the types that a value of the expected type is made of: the type itself, its
+        /// generic arguments, array elements and field types, and mscorlib generics over those (the
+        /// pairs and comparers of the framework's collections). Any other type is refused.
+        /// </summary>
+        private sealed class ValueTypeSerializationBinder : SerializationBinder {
+            private readonly HashSet<Type> _allowedTypes = new HashSet<Type>();
+
+            public ValueTypeSerializationBinder(Type valueType) {
+                this.Allow(valueType);
+            }
+
+            private void Allow(Type type) {
+                if ((type == null) || !this._allowedTypes.Add(type)) {
+                    return;
+                }
+                this.Allow(type.GetElementType());
+                foreach (Type argument in type.GetGenericArguments()) {
+                    this.Allow(argument);
+                }
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+                    this.Allow(field.FieldType);
+                }
+                this.Allow(type.BaseType);
+            }
+
+            public override Type BindToType(string assemblyName, string typeName) {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if ((type == null) || !(this._allowedTypes.Contains(type) ||
+                                        (type.IsGenericType && (type.Assembly == typeof(object).Assembly) && type.GetGenericArguments().All(this._allowedTypes.Contains)))) {
+                    throw new SerializationException("Type '{0}' is not part of the expected type.".FormatStringInvariantCulture(typeName));
+                }
+                return type;
             }
         }
     }

@@ -230,6 +230,8 @@ namespace XAct.Tests
 
             Assert.Equal(System.Diagnostics.TraceLevel.Info, error.Max(info, warning));
             Assert.Equal(System.Diagnostics.TraceLevel.Error, info.Min(warning, error));
+            Assert.Equal(System.Diagnostics.TraceLevel.Error, error.Max());
+            Assert.Equal(System.Diagnostics.TraceLevel.Info, info.Min());
             Assert.True(warning.ShouldTrace(System.Diagnostics.TraceLevel.Error));
             Assert.False(warning.ShouldTrace(System.Diagnostics.TraceLevel.Info));
         }

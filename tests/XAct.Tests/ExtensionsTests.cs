@@ -91,6 +91,8 @@ namespace XAct.Tests
 
             Assert.Equal("Name,Age" + newLine + "Bob,3" + newLine + ",4" + newLine, rows.ToCsv());
             Assert.Equal("Bob,3" + newLine + ",4" + newLine, rows.ToCsv(false));
+            // A value with a comma, a quote or a line break is quoted, its quotes doubled.
+            Assert.Equal("\"Smith, \"\"Bob\"\"\",5" + newLine, new List<CsvRow> { new CsvRow { Name = "Smith, \"Bob\"", Age = 5 } }.ToCsv(false));
         }
 
         [Fact]

@@ -55,6 +55,9 @@ namespace XAct.Tests
             var outside = new FileInfo(Path.Combine(Path.GetTempPath(), "elsewhere.txt"));
             Assert.Equal(outside.FullName, outside.RelativeTo(this._root, false).FullName);
             Assert.Throws<ArgumentOutOfRangeException>(() => outside.RelativeTo(this._root, true));
+            // A sibling folder whose name starts with the folder's name is outside it.
+            var sibling = new FileInfo(Path.Combine(this._root.FullName + "-sibling", "b.txt"));
+            Assert.Equal(sibling.FullName, sibling.RelativeTo(this._root, false).FullName);
 
             Assert.Equal(Path.Combine(sub.FullName, "a_today.txt"), file.SuffixFileName("_today"));
             Assert.Equal(Path.Combine(sub.FullName, "log_a.txt"), file.PrefixFileName("log_"));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using Xunit;
 using XAct.Settings;
 
@@ -38,6 +39,8 @@ namespace XAct.Tests
             method = SerializationMethod.Binary;
             text = typeof(Version).Serialize(new Version(1, 2, 3), ref method);
             Assert.Equal(new Version(1, 2, 3), typeof(Version).DeSerialize(text, method));
+            // A binary value is read only as the type it is expected to be.
+            Assert.Throws<SerializationException>(() => typeof(BinaryOnly).DeSerialize(text, method));
         }
 
         [Fact]
@@ -51,6 +54,11 @@ namespace XAct.Tests
             string text = typeof(BinaryOnly).Serialize(new BinaryOnly("b"), ref method);
             Assert.Equal(SerializationMethod.Binary, method);
             Assert.Equal("b", ((BinaryOnly)typeof(BinaryOnly).DeSerialize(text, method)).Text);
+
+            method = SerializationMethod.TypeConverter;
+            var dictionary = new Dictionary<string, int> { { "a", 1 } };
+            text = typeof(Dictionary<string, int>).Serialize(dictionary, ref method);
+            Assert.Equal(dictionary, typeof(Dictionary<string, int>).DeSerialize(text, method));
         }
 
         [Fact]
@@ -71,6 +79,8 @@ namespace XAct.Tests
             Assert.Equal("5", serializedObject.SerializedValue);
             Assert.Equal(5, serializedObject.DeserializeValue());
             Assert.Equal(5L, serializedObject.DeserializeValue<long>());
+            // A type from neither mscorlib nor XAct is found among the loaded assemblies.
+            Assert.Equal(3, ((XmlPoint)new SerializedObject(SerializationMethod.Xml, typeof(XmlPoint), new XmlPoint { X = 3 }).DeserializeValue()).X);
 
             var entity = new SerializedObject();
             // None on the call and on the entity: Xml.
@@ -113,8 +123,9 @@ namespace XAct.Tests
             Assert.True(settings.GetModule("Core", null).ContainsSetting("Timeout"));
             Assert.Equal("Web only", all.Single(x => x.Name == "Title").Value);
 
-            settings.Load(new[] { Serialized("Core:Timeout", 99) }, true, false);
+            settings.Load(new[] { Serialized("Core:Timeout", 99), Serialized("Core:Point", new XmlPoint { X = 4 }) }, true, false);
             Assert.Equal(30, settings.GetAllSettings().Single(x => x.Name == "Timeout").Value);
+            Assert.Equal(4, ((XmlPoint)settings.GetAllSettings().Single(x => x.Name == "Point").Value).X);
 
             settings.ClearAllSettings();
             Assert.Empty(settings.GetAllSettings());

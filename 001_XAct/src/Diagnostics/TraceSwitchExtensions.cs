@@ -18,7 +18,7 @@ namespace XAct.Diagnostics
         {
 
             byte tsLevel = (byte)traceSwitch.Level;
-            byte maxSwitch = (byte)traceSwitchs.Max(ts => ts.Level);
+            byte maxSwitch = (byte)traceSwitchs.Select(ts => ts.Level).DefaultIfEmpty(traceSwitch.Level).Max();
 
             byte eff = (byte)System.Math.Max(tsLevel, maxSwitch);
 
@@ -36,7 +36,7 @@ namespace XAct.Diagnostics
         {
 
             byte tsLevel = (byte) traceSwitch.Level;
-            byte minSwitch = (byte)traceSwitchs.Min(ts => ts.Level);
+            byte minSwitch = (byte)traceSwitchs.Select(ts => ts.Level).DefaultIfEmpty(traceSwitch.Level).Min();
 
             byte eff = (byte) System.Math.Min(tsLevel, minSwitch);
 
