@@ -45,7 +45,7 @@ namespace XAct.Scheduling
         bool CheckExists(ScheduledTask scheduledTask);
 
         /// <summary>
-        /// Gets the job details of the task.
+        /// Gets the job details of the task, or null.
         /// </summary>
         Dictionary<string, object> GetJobDetails(ScheduledTask scheduledTask);
 

@@ -138,10 +138,13 @@ namespace XAct.Scheduling
         /// Gets job details.
         /// </summary>
         /// <param name="scheduledTask">The scheduled task.</param>
-        /// <returns></returns>
+        /// <returns>The details, or null when Quartz has no such job.</returns>
         public Dictionary<string, object> GetJobDetails(ScheduledTask scheduledTask) {
             IJobDetail iJobDetail =
                 _quartzScheduler.GetJobDetail(new JobKey(scheduledTask.Name, scheduledTask.GroupName)).GetAwaiter().GetResult();
+            if (iJobDetail == null) {
+                return null;
+            }
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
             // A shallow copy of the stored map, which holds the invocation counter, the last-run
             // time, the last exception and the invocation info.

@@ -186,6 +186,7 @@ namespace XAct.Tests
             Assert.False(Controller.CheckExists(byName));
             Assert.Null(Controller.GetJobDetails(byId.Id));
             Assert.Null(Controller.GetJobDetails(byName.Name, byName.GroupName));
+            Assert.Null(Controller.GetJobDetails(byId));
         }
 
         [Fact]
