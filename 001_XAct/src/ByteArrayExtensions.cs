@@ -6,7 +6,7 @@ namespace XAct
     /// <summary>
     /// Extensions to Byte[].
     /// </summary>
-    public static class ByteArrayxExtensions
+    public static class ByteArrayExtensions
     {
         /// <summary>
         /// Returns the <see cref="byte[]"/> as 
