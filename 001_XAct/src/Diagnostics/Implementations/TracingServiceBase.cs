@@ -289,7 +289,7 @@ namespace XAct.Diagnostics.Implementations
             //Get the type of the instance invoking the TraceSwitchService.Trace() method:
             //Is used to figure out the per-class trace switch.
             Type classInstanceType = this._traceSwitchService.ReflectionEnabled
-                                     ? StackTraceExceptions.CurrentMethodDeclaringType(new StackTrace(), stackTraceFrameOffset)
+                                     ? StackTraceExtensions.CurrentMethodDeclaringType(new StackTrace(), stackTraceFrameOffset)
                                      : null;
 
             // A null type here makes ShouldTrace use only the Application switch.
@@ -451,7 +451,7 @@ namespace XAct.Diagnostics.Implementations
             //Get the type of the instance invoking the TraceSwitchService.Trace() method:
             //Is used to figure out the per-class trace switch.
             Type classInstanceType = this._traceSwitchService != null && this._traceSwitchService.ReflectionEnabled
-                                     ? StackTraceExceptions.CurrentMethodDeclaringType(new StackTrace(), stackTraceFrameOffset)
+                                     ? StackTraceExtensions.CurrentMethodDeclaringType(new StackTrace(), stackTraceFrameOffset)
                                      : null;
 
             this.TraceException(classInstanceType, traceLevel, exception);

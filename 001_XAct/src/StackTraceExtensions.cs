@@ -6,7 +6,7 @@ namespace XAct
     /// <summary>
     /// Extension methods to the <see cref="StackTrace"/> type.
     /// </summary>
-    public static class StackTraceExceptions
+    public static class StackTraceExtensions
     {
         /// <summary>
         /// Returns the <see cref="StackFrame.GetDeclaringType"/> of the <paramref name="stackTraceFrameOffset"/>
