@@ -12,7 +12,7 @@ namespace XAct
     /// and some provide additional functionality.
     /// </para>
     /// </summary>
-    public static class FileInfoExtensions
+    public static partial class FileInfoExtensions
     {
         private static IDateTimeService DateTimeService { get { return DependencyResolver.Current.GetInstance<IDateTimeService>(true); } }
         private static IEnvironmentService EnvironmentService { get { return DependencyResolver.Current.GetInstance<IEnvironmentService>(true); } }

@@ -5,7 +5,7 @@ namespace XAct {
     /// <summary>
     /// Extensions to the FileInfo class (for the platform that has one).
     /// </summary>
-    public static class FileInfoExtensions2 {
+    public static partial class FileInfoExtensions {
         static ITracingService TracingService { get { return DependencyResolver.Current.GetInstance<ITracingService>(true); } }
     }
 }
