@@ -57,12 +57,12 @@ namespace XAct {
             }
             if (serializationMethod == SerializationMethod.Xml) {
                 try {
-                    StringBuilder stringBuilder1 = new StringBuilder();
-                    using (StringWriter textWriter = new StringWriter(stringBuilder1)) {
+                    StringBuilder stringBuilder = new StringBuilder();
+                    using (StringWriter textWriter = new StringWriter(stringBuilder)) {
                         XmlSerializer xmlSerialiser = new XmlSerializer(valueType);
                         xmlSerialiser.Serialize(textWriter, value);
                     }
-                    returnValue = stringBuilder1.ToString();
+                    returnValue = stringBuilder.ToString();
                     return returnValue;
                 } catch {
                     serializationMethod = SerializationMethod.Binary;

@@ -285,7 +285,7 @@ namespace XAct.Scheduling
                                                   abstractQuartzJobInvocationInformation) {
             Type targetType =
                 AppDomain.CurrentDomain.GetTypeFromTypeFullName(
-                    (IHasAssemblyAndTypeNames) scheduledTask);
+                    scheduledTask);
             // The false argument makes a failed lookup return null instead of throwing.
             object targetInstance = DependencyResolver.Current.GetInstance(targetType, false);
 

@@ -268,8 +268,6 @@ namespace XAct.Collections
                 throw new InvalidOperationException();
             }
 
-            SortedDictionary<int, Queue<TItem>>.Enumerator enumerator = this._innerDictionaryOfQueuesByPriority.GetEnumerator();
-
             // Keys ascend, so this takes from the first bucket whose key is at least priority; for
             // keys 1, 5, 9 and priority 4 it dequeues from 5.
             foreach (KeyValuePair<int, Queue<TItem>> iter in this._innerDictionaryOfQueuesByPriority)

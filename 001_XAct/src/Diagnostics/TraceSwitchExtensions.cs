@@ -20,7 +20,7 @@ namespace XAct.Diagnostics
             byte tsLevel = (byte)traceSwitch.Level;
             byte maxSwitch = (byte)traceSwitchs.Select(ts => ts.Level).DefaultIfEmpty(traceSwitch.Level).Max();
 
-            byte eff = (byte)System.Math.Max(tsLevel, maxSwitch);
+            byte eff = System.Math.Max(tsLevel, maxSwitch);
 
             return (TraceLevel)eff;
         }
@@ -38,7 +38,7 @@ namespace XAct.Diagnostics
             byte tsLevel = (byte) traceSwitch.Level;
             byte minSwitch = (byte)traceSwitchs.Select(ts => ts.Level).DefaultIfEmpty(traceSwitch.Level).Min();
 
-            byte eff = (byte) System.Math.Min(tsLevel, minSwitch);
+            byte eff = System.Math.Min(tsLevel, minSwitch);
 
             return (TraceLevel)eff;
         }

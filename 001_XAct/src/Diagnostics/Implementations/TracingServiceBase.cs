@@ -238,7 +238,7 @@ namespace XAct.Diagnostics.Implementations
 
             // The timer is restarted only within one second after a flush; later writes leave it
             // as is.
-            if (elapsedTimeSinceTraceMilliseconds > 1000)
+            if (elapsedTimeSinceTraceMilliseconds > C_FLUSH_TIMER_INTERVAL)
             {
                 return;
             }
