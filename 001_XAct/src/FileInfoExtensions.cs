@@ -142,9 +142,7 @@ namespace XAct
             {
                 nowUtc = DateTimeService.NowUTC;
             }
-            TimeSpan elapsed = nowUtc.Value - fileDate;
-
-            return elapsed;
+            return nowUtc.Value - fileDate;
         }
 
         /// <summary>
@@ -217,11 +215,9 @@ namespace XAct
         public static string PrefixFileName(this FileInfo filePath, string fileNamePrefix)
         {
             string path = filePath.FullName;
-            string logFile = ("{0}" + Path.DirectorySeparatorChar + "{1}{2}").FormatStringInvariantCulture(
+            return ("{0}" + Path.DirectorySeparatorChar + "{1}{2}").FormatStringInvariantCulture(
                 Path.GetDirectoryName(path), fileNamePrefix,
                 Path.GetFileName(path));
-
-            return logFile;
         }
 
 

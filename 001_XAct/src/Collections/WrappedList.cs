@@ -291,8 +291,7 @@ namespace XAct.Collections
         {
             // The conversion result depends on ConvertTo and the requested T; the inner list is
             // passed without copying.
-            var result = this._innerList.ConvertTo<T>();
-            return result;
+            return this._innerList.ConvertTo<T>();
         }
 
 

@@ -209,8 +209,7 @@ namespace XAct.Diagnostics.Implementations
 
             // Assembly switches are keyed by simple assembly name, so two types in one assembly
             // share it.
-            var traceSwitch = this.GetNamedTraceSwitch(traceSwitchName, this.DefaultTraceLevel);
-            return traceSwitch;
+            return this.GetNamedTraceSwitch(traceSwitchName, this.DefaultTraceLevel);
         }
 
         /// <summary>
@@ -232,8 +231,7 @@ namespace XAct.Diagnostics.Implementations
                 // own type; an offset past the stack makes GetFrame return null and throws here.
                 Type instanceType = new StackTrace().GetFrame(stackTraceFrameOffset).GetMethod().DeclaringType;
 
-                TraceSwitch result = this.GetTraceSwitchByType(instanceType);
-                return result;
+                return this.GetTraceSwitchByType(instanceType);
 
             }
             catch (Exception exception)
@@ -253,13 +251,10 @@ namespace XAct.Diagnostics.Implementations
         /// <returns></returns>
         public TraceSwitch GetTraceSwitchByType(Type instanceType)
         {
-            TraceSwitch result;
-
             // A null type maps to the Application switch instead of a type-named one.
             if (instanceType == null)
             {
-                result = this.GetApplicationTraceSwitch();
-                return result;
+                return this.GetApplicationTraceSwitch();
             }
 
 
@@ -270,8 +265,7 @@ namespace XAct.Diagnostics.Implementations
             Debug.Assert(typeName != null);
             // Switches are named by full type name, so config entries must use the
             // namespace-qualified name.
-            result = this.GetNamedTraceSwitch(typeName, this._traceSwitchServiceConfiguration.DefaultTraceLevel);
-            return result;
+            return this.GetNamedTraceSwitch(typeName, this._traceSwitchServiceConfiguration.DefaultTraceLevel);
         }
 
         #endregion
