@@ -266,23 +266,23 @@ namespace XAct.Scheduling
 
 
 
-            AbstractQuartzJobInvocationInformation
-                abstractQuartzJobInvocationInformation = new AbstractQuartzJobInvocationInformation();
+            AbstractQuarzJobInvocationInforation
+                abstractQuarzJobInvocationInforation = new AbstractQuarzJobInvocationInforation();
 
 
             // This call adds the info object to the data map, so the arguments that are set on it
             // next also end up there.
-            EmbedInTheDataMapTheTypeInstance(jobDetail, scheduledTask, abstractQuartzJobInvocationInformation);
+            EmbedInTheDataMapTheTypeInstance(jobDetail, scheduledTask, abstractQuarzJobInvocationInforation);
 
-            EmbedInTheDataMapTheMethodArguments(jobDetail, scheduledTask, abstractQuartzJobInvocationInformation);
+            EmbedInTheDataMapTheMethodArguments(jobDetail, scheduledTask, abstractQuarzJobInvocationInforation);
 
             return jobDetail;
         }
 
 
         void EmbedInTheDataMapTheTypeInstance(IJobDetail jobDetail, ScheduledTask scheduledTask,
-                                              AbstractQuartzJobInvocationInformation
-                                                  abstractQuartzJobInvocationInformation) {
+                                              AbstractQuarzJobInvocationInforation
+                                                  abstractQuarzJobInvocationInforation) {
             Type targetType =
                 AppDomain.CurrentDomain.GetTypeFromTypeFullName(
                     scheduledTask);
@@ -291,13 +291,13 @@ namespace XAct.Scheduling
 
             //We add it before checking for null, so that if job is missing from dependencies this task
             //will now be zombified and not prevent a server from starting.
-            jobDetail.JobDataMap[AbstractQuartzJob.C_DATAMAP_INVOCATION_INFO_KEY] = abstractQuartzJobInvocationInformation;
+            jobDetail.JobDataMap[AbstractQuartzJob.C_DATAMAP_INVOCATION_INFO_KEY] = abstractQuarzJobInvocationInforation;
             // With no instance, Instance stays null, and every run of this job fails and records
             // the error.
             if (targetInstance != null) {
                 //we got the object in the DependencyInjector:
                 
-                abstractQuartzJobInvocationInformation.Instance = targetInstance;
+                abstractQuarzJobInvocationInforation.Instance = targetInstance;
                 try {
                     // GetMethod throws AmbiguousMatchException for overloads and returns null for
                     // an unknown name; in both cases MethodInfo is left null, so the job casts the
@@ -305,7 +305,7 @@ namespace XAct.Scheduling
                     System.Reflection.MethodInfo targetMethodInfo = targetType.GetMethod(
                                             scheduledTask.MethodName);
 
-                    abstractQuartzJobInvocationInformation.MethodInfo = targetMethodInfo;
+                    abstractQuarzJobInvocationInforation.MethodInfo = targetMethodInfo;
                 } catch {
                     //There is a chance that there is no such method, or
                     //that there are overloaded methods, which makes this
@@ -322,8 +322,8 @@ namespace XAct.Scheduling
 
 
         void EmbedInTheDataMapTheMethodArguments(IJobDetail jobDetail, ScheduledTask scheduledTask,
-                                                         AbstractQuartzJobInvocationInformation
-                                                             abstractQuartzJobInvocationInformation) {
+                                                         AbstractQuarzJobInvocationInforation
+                                                             abstractQuarzJobInvocationInforation) {
             //Now, they could be instance methodinfo'ish arguments, that could need 
             //deserialization and then actual values to be put in an object[].
             List<object> methodArgumentsList = new List<object>();
@@ -336,7 +336,7 @@ namespace XAct.Scheduling
             // With no arguments the property stays null, which the job treats as a call without
             // parameters.
             if (methodArgumentsList.Count > 0) {
-                abstractQuartzJobInvocationInformation.MethodsArguments =
+                abstractQuarzJobInvocationInforation.MethodsArguments =
                     methodArgumentsList.ToArray();
             }
         }

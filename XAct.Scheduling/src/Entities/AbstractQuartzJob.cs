@@ -19,7 +19,7 @@ namespace XAct.Scheduling.Entities {
         public const string C_DATAMAP_INVOCATIONCOUNTER_KEY = "InvocationCounter";
         public const string C_DATAMAP_INVOCATIONLASTDATETIMEUTCINVOKED_KEY = "InvocationLastDateTime";
         /// <summary>
-        /// The Key referencing the <see cref="AbstractQuartzJobInvocationInformation"/>
+        /// The Key referencing the <see cref="AbstractQuarzJobInvocationInforation"/>
         /// </summary>
         public const string C_DATAMAP_INVOCATION_INFO_KEY = "InvocationInfo";
         /// <summary>
@@ -73,7 +73,7 @@ namespace XAct.Scheduling.Entities {
             // If the info entry is missing or of another type this is null, and the next line
             // throws before the try below, so nothing gets recorded as the last exception.
             var invocationInformation =
-                mergedJobDataMap[C_DATAMAP_INVOCATION_INFO_KEY] as AbstractQuartzJobInvocationInformation;
+                mergedJobDataMap[C_DATAMAP_INVOCATION_INFO_KEY] as AbstractQuarzJobInvocationInforation;
 
             _targetInstance = invocationInformation.Instance;
             _targetMethodInfo = invocationInformation.MethodInfo;
@@ -124,7 +124,7 @@ namespace XAct.Scheduling.Entities {
     /// </para>
     /// </summary>
     [DataContract]
-    public class AbstractQuartzJobInvocationInformation {
+    public class AbstractQuarzJobInvocationInforation {
 
         /// <summary>
         /// Gets or sets the type of the instance.
